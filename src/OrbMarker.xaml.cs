@@ -9,8 +9,9 @@ namespace DatabindingSL4
 		/// </summary>
 		public OrbMarker()
 		{
-			// The pulsing ring storyboard is declared in XAML but is not started here.
+			// Starts the ring's pulse declared in XAML.
 			InitializeComponent();
+			PingStoryboard.Begin();
 		}
 	}
 }

@@ -11,6 +11,7 @@ namespace DatabindingSL4
 		public PointOrbMarker()
 		{
 			InitializeComponent();
+			PingStoryboard.Begin();
 		}
 
 		/// <summary>

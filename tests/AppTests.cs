@@ -63,16 +63,20 @@ namespace DatabindingSL4.Tests
 			var element = _view.TruckAlertsLayer.ContainerFromIndex( 0 );
 			var hovered = MarkerOf( element );
 			var near = _viewModel.LocationMarkers[4];
-			near.Coordinates.Lat = hovered.Coordinates.Lat + 0.1;
+			near.Coordinates.Lat = hovered.Coordinates.Lat;
 			near.Coordinates.Lon = hovered.Coordinates.Lon + 0.1;
+			var far = _viewModel.LocationMarkers[5];
+			far.Coordinates.Lat = hovered.Coordinates.Lat;
+			far.Coordinates.Lon = hovered.Coordinates.Lon + 0.3;
 
 			element.RaiseMouseEnter();
 
 			Assert.True( ToolTipOf( hovered ).IsOpen );
 			var lines = ( ( string )ToolTipOf( hovered ).Content ).Split( "\r\n" );
-			Assert.Equal( 2, lines.Length );
+			Assert.Equal( 3, lines.Length );
 			Assert.StartsWith( "Alert 0 -   Lat: " + hovered.Coordinates.Lat, lines[0] );
 			Assert.StartsWith( "Point  - " + near.LabelData + "  Lat: " + near.Coordinates.Lat, lines[1] );
+			Assert.Equal( lines[0], lines[2] );
 
 			element.RaiseMouseLeave();
 

@@ -47,12 +47,15 @@ namespace DatabindingSL4.Tests
 			Assert.Equal( fade, ( ( GradientBrush )orb.TopReflect.Fill ).GradientStops[1].Color );
 			Assert.Equal( fade, ( ( GradientBrush )orb.BottomReflect.Fill ).GradientStops[1].Color );
 			Assert.Equal( "Truck: 5", orb.LabelDataTextBlock.Text );
+			Assert.Equal( 0, orb.OuterRing.Opacity );
 		}
 
 		[Fact]
-		public void CurrentIsAnOrbMarker()
+		public void CurrentIsAnOrbMarkerWhoseRingPings()
 		{
-			Assert.IsType<OrbMarker>( Assert.Single( NewMarker( Enums.MarkerType.Current ).LayoutRoot.Children ) );
+			var orb = Assert.IsType<OrbMarker>( Assert.Single( NewMarker( Enums.MarkerType.Current ).LayoutRoot.Children ) );
+
+			Assert.Equal( 0, orb.OuterRing.Opacity );
 		}
 
 		[Fact]

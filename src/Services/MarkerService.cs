@@ -82,8 +82,7 @@ namespace DatabindingSL4.Services
 			{
 				var marker = ( Marker )item.Value;
 				double x = 0, y = 0;
-				// x and y are the absolute latitude and longitude differences; on an exact match
-				// the coordinate itself is used instead of 0.
+				// x and y are the absolute latitude and longitude differences, 0 on an exact match.
 				if ( marker.Coordinates.Lat.Value > location.Latitude )
 				{
 					x = marker.Coordinates.Lat.Value - location.Latitude;
@@ -92,13 +91,13 @@ namespace DatabindingSL4.Services
 				{
 					x = location.Latitude - marker.Coordinates.Lat.Value;
 				}
-				else x = location.Latitude;
+				else x = 0;
 
 				if ( marker.Coordinates.Lon.Value > location.Longitude )
 					y = marker.Coordinates.Lon.Value - location.Longitude;
 				else if ( marker.Coordinates.Lon.Value < location.Longitude )
 					y = location.Longitude - marker.Coordinates.Lon.Value;
-				else y = location.Longitude;
+				else y = 0;
 
 				// Near means less than 0.25 degrees on both axes, a square box, not a radius.
 				if ( x < .25 && y < .25 )
