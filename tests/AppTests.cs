@@ -102,7 +102,7 @@ namespace DatabindingSL4.Tests
 		{
 			var page = new StringWriter();
 			System.Console.SetError( page );
-			_viewModel.AlertMarkers.Add( new Marker { Coordinates = new GPSCoordinatePM { Lat = 36, Lon = -114 } } );
+			_viewModel.AlertMarkers.Add( new Marker { Coordinates = new GPSCoordinatePM { Lat = 10, Lon = 10 } } );
 
 			_view.TruckAlertsLayer.ContainerFromIndex( 10 ).RaiseMouseEnter();
 			Assert.Equal( "", page.ToString() );
