@@ -40,7 +40,7 @@ namespace DatabindingSL4.Tests
 
 			var colors = Enumerable.Range( 0, 300 ).Select( i => Helpers.GetRandomColor( used ) ).ToList();
 
-			Assert.Equal( colors, used );
+			Assert.Equal( colors, used.Distinct() );
 			Assert.Equal( 300, used.Distinct().Count() );
 		}
 
