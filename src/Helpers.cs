@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Media;
 using Telerik.Windows.Controls.Map;
 
@@ -26,19 +27,20 @@ namespace DatabindingSL4
 			double minLon = 0;
 			double maxLon = 0;
 
-			if ( markers != null && markers.Count > 0 )
+			// The range is seeded from the first marker that has both coordinates.
+			var first = markers == null ? null : markers.FirstOrDefault( m => m.Coordinates != null && m.Coordinates.Lat != null && m.Coordinates.Lon != null );
+			if ( first != null )
 			{
-				minLat = markers[0].Coordinates.Lat.Value;
-				maxLat = markers[0].Coordinates.Lat.Value;
-				minLon = markers[0].Coordinates.Lon.Value;
-				maxLon = markers[0].Coordinates.Lon.Value;
+				minLat = first.Coordinates.Lat.Value;
+				maxLat = first.Coordinates.Lat.Value;
+				minLon = first.Coordinates.Lon.Value;
+				maxLon = first.Coordinates.Lon.Value;
 			}
 
 			// A null list throws here even though it was checked above.
 			foreach ( var marker in markers )
 			{
-				// Markers missing a coordinate are skipped, but the first marker's values seed the
-				// range regardless.
+				// Markers missing a coordinate are skipped.
 				if ( marker.Coordinates == null
 					 || marker.Coordinates.Lat == null
 					 || marker.Coordinates.Lon == null ) continue;

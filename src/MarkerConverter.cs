@@ -43,7 +43,8 @@ namespace DatabindingSL4
 			// accepted; anything else, null included, throws.
 			if ( value is INotifyCollectionChanged && value is IList )
 			{
-				( ( INotifyCollectionChanged )value ).CollectionChanged += new NotifyCollectionChangedEventHandler( UIElementWrapper_CollectionChanged );
+				// One subscription per source serves every proxy list of it.
+				if ( !CollectionsPool.ContainsValue( value ) ) ( ( INotifyCollectionChanged )value ).CollectionChanged += new NotifyCollectionChangedEventHandler( UIElementWrapper_CollectionChanged );
 				var convertedCollection = new ObservableCollection<ProxyObject>();
 				foreach ( var item in ( IList )value )
 				{

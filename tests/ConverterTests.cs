@@ -18,12 +18,16 @@ namespace DatabindingSL4.Tests
 		public void ProxyListFollowsAddRemoveReplaceAndReset()
 		{
 			var source = new ObservableCollection<string> { "a", "b" };
-			var proxies = ( IEnumerable<MarkerConverter.ProxyObject> )new MarkerConverter().Convert( source, typeof( IEnumerable ), null, CultureInfo.InvariantCulture );
+			var converter = new MarkerConverter();
+			var proxies = ( IEnumerable<MarkerConverter.ProxyObject> )converter.Convert( source, typeof( IEnumerable ), null, CultureInfo.InvariantCulture );
+			// A second binding of the same source.
+			var again = ( IEnumerable<MarkerConverter.ProxyObject> )converter.Convert( source, typeof( IEnumerable ), null, CultureInfo.InvariantCulture );
 			Func<string> values = () => string.Join( ",", proxies.Select( proxy => proxy.Value ) );
 			Assert.Equal( "a,b", values() );
 
 			source.Insert( 1, "c" );
 			Assert.Equal( "a,c,b", values() );
+			Assert.Equal( "a,c,b", string.Join( ",", again.Select( proxy => proxy.Value ) ) );
 			source.Remove( "a" );
 			Assert.Equal( "c,b", values() );
 			source[1] = "d";

@@ -22,6 +22,8 @@ namespace DatabindingSL4.Tests
 			var markers = new List<Marker> { At( 35, -115 ), At( null, -100 ), At( 36, -111 ), At( 37, -112 ), At( 50, null ) };
 
 			Assert.Equal( new Location( 36, -113 ), Helpers.CalculateMapCenterLocation( markers ) );
+			// The first marker has no coordinates.
+			Assert.Equal( new Location( 36, -113 ), Helpers.CalculateMapCenterLocation( new List<Marker> { new Marker(), At( 35, -115 ), At( 37, -111 ) } ) );
 		}
 
 		[Fact]
