@@ -56,11 +56,11 @@ namespace DatabindingSL4
 			{
 				// The sum halved below gives the midpoint of the bounding box, not the average of
 				// all markers; for example latitudes 35 and 37 give 36.
-				var xDiff = minLat + maxLat;
-				var yDiff = minLon + maxLon;
+				var latSum = minLat + maxLat;
+				var lonSum = minLon + maxLon;
 
-				location.Latitude = xDiff != 0 ? xDiff / 2 : 0;
-				location.Longitude = yDiff != 0 ? yDiff / 2 : 0;
+				location.Latitude = latSum != 0 ? latSum / 2 : 0;
+				location.Longitude = lonSum != 0 ? lonSum / 2 : 0;
 			}
 			return location;
 		}
@@ -93,12 +93,11 @@ namespace DatabindingSL4
 			if ( usedColors == null ) usedColors = new List<Color>();
 
 			// -- pick drawing color--
-			var rand = _random;
 			// Each channel is in 0 to 249, and green and blue are swapped in the FromArgb call
 			// below.
-			var r = rand.Next( 0, 250 );
-			var g = rand.Next( 0, 250 );
-			var b = rand.Next( 0, 250 );
+			var r = _random.Next( 0, 250 );
+			var g = _random.Next( 0, 250 );
+			var b = _random.Next( 0, 250 );
 
 			// -- create drawing pen --
 			var color = Color.FromArgb( 255, ( byte )r, ( byte )b, ( byte )g );
