@@ -77,24 +77,22 @@ namespace DatabindingSL4
 								var index = e.NewStartingIndex;
 								foreach ( var newItem in e.NewItems )
 								{
-									var unwrappedElement = newItem;
 									// The insert index starts at NewStartingIndex and counts up,
 									// so a batch keeps the order and positions of the source.
-									proxyCollection.Insert( index++, new ProxyObject( unwrappedElement ) );
+									proxyCollection.Insert( index++, new ProxyObject( newItem ) );
 								}
 								break;
 							case NotifyCollectionChangedAction.Remove:
 								{
 									foreach ( var item in e.OldItems )
 									{
-										var unwrappedElement = item;
 										var proxyItemsToRemove = new List<ProxyObject>();
 										foreach ( ProxyObject proxyItem in proxyCollection )
 										{
 											// Proxies are matched by reference to the removed
 											// item, and every proxy of that item is removed,
 											// duplicates included.
-											if ( proxyItem.Value == unwrappedElement ) proxyItemsToRemove.Add( proxyItem );
+											if ( proxyItem.Value == item ) proxyItemsToRemove.Add( proxyItem );
 										}
 										foreach ( var proxyItem in proxyItemsToRemove )
 										{
